@@ -181,7 +181,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
                 pads[i].CanMoveToLocal = local < MAX_CONTROLLERS_BY_TEAM;
                 pads[i].CanMoveToVisitor = visitor < MAX_CONTROLLERS_BY_TEAM;
             }
-            if (local >= 1 && visitor >= 1)
+            if (local >= 1 || visitor >= 1)
             {
 
                 helpTile.CurrentState = OkCancelControl.ControlStates.AceptAllowed;

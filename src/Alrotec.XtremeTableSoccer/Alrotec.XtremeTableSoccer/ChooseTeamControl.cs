@@ -301,7 +301,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
         private void chooseARandomOpponent(MatchOptions matchOptions)
         {
             if (rm == null) rm = new Random();
-            if (matchOptions.visitorController1 == MatchOptions.Controllers.None && matchOptions.visitorController2 == MatchOptions.Controllers.None)
+            if (matchOptions.visitorController1 == MatchOptions.Controllers.none && matchOptions.visitorController2 == MatchOptions.Controllers.none)
             {
                 //El visitor es el CPU!!!
                 int index = (int)((rm.NextDouble() * Mod.HowManyTeams));
@@ -312,7 +312,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
                 }
             }
 
-            if (matchOptions.localController1 == MatchOptions.Controllers.None && matchOptions.localController2 == MatchOptions.Controllers.None)
+            if (matchOptions.localController1 == MatchOptions.Controllers.none && matchOptions.localController2 == MatchOptions.Controllers.none)
             {
                 //El local es el CPU!!!
                 int index = (int)((rm.NextDouble() * Mod.HowManyTeams));

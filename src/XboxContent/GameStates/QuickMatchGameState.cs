@@ -1,14 +1,14 @@
-using Alrotec.XEngine.GameState;
+using Alrotec.XEngine;
 using Alrotec.XEngine.Audio;
 using Alrotec.XtremeTableSoccer.GUI;
 using Alrotec.XEngine.Screen.Controls;
 using Microsoft.Xna.Framework.Audio;
 
-using XEngine = Alrotec.XEngine.Engine;
 
 namespace Alrotec.XtremeTableSoccer.GameStates
 {
-    public class QuickMatchGameState : Alrotec.XEngine.GameState.GameState
+    using XEngine = Alrotec.XEngine.Engine;
+    public class QuickMatchGameState : Alrotec.XEngine.GameState
     {
         private enum QuickMatchStates
         {

@@ -1,11 +1,11 @@
 using Alrotec.XEngine.Screen.Controls;
-using Alrotec.XEngine.GameState;
+using Alrotec.XEngine;
 
 using XEngine = Alrotec.XEngine.Engine;
 
 namespace Alrotec.XtremeTableSoccer.GameStates
 {
-    public class TournamentGameState : Alrotec.XEngine.GameState.GameState
+    public class TournamentGameState : Alrotec.XEngine.GameState
     {
         private MatchGameState matchGameState;
 
@@ -31,6 +31,8 @@ namespace Alrotec.XtremeTableSoccer.GameStates
             switch (Result)
             {
                 case "quit":
+                case "endplay":
+                case "back":
                     base.Notify("endtournament");
                     break;
                 default:

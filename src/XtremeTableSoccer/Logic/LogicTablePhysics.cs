@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Alrotec.XEngine.Rendering.Objects;
 using Alrotec.XEngine.Rendering;
-using Alrotec.XEngine.Helpers;
 using System.Xml;
 using XnaDevRu.Bullet;
 using Alrotec.XEngine.Physics;

@@ -1,7 +1,6 @@
 using Alrotec.XtremeTableSoccer.GUI;
 using Alrotec.XEngine;
 using Alrotec.XEngine.Logic;
-using Alrotec.XEngine.Collision;
 using Alrotec.XtremeTableSoccer.Logic;
 
 namespace Alrotec.XtremeTableSoccer.GameStates

@@ -1,13 +1,11 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
+using Alrotec.XEngine;
 using Alrotec.XEngine.Rendering;
 using Alrotec.XEngine.Rendering.Objects;
 using Alrotec.XEngine.Logic;
-using Alrotec.XEngine.Collision;
 using Alrotec.XEngine.Audio;
-using Alrotec.XEngine.Particles.Attractors;
-using Alrotec.XEngine.Particles.Generators;
 
 namespace Alrotec.XtremeTableSoccer.Custom.Entities
 {

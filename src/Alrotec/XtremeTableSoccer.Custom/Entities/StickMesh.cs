@@ -1,16 +1,13 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
+using Alrotec.XEngine;
 using Alrotec.XEngine.Rendering;
 using Alrotec.XEngine.Rendering.Objects;
 using Alrotec.XEngine.Logic;
-using Alrotec.XEngine.Collision;
 using Alrotec.XEngine.Audio;
-using Alrotec.XEngine.Particles.Attractors;
-using Alrotec.XEngine.Particles.Generators;
 using Alrotec.XtremeTableSoccer.Logic.BallDecorations;
 using Alrotec.XEngine.Rendering.Interfaces;
-using Alrotec.XEngine.Particles;
 
 namespace Alrotec.XtremeTableSoccer.Custom.Entities
 {

@@ -213,6 +213,8 @@ namespace Alrotec.XtremeTableSoccer.GUI
 
             // Create the menu control options of the menu
             menuControl.AddMenuOption("quickmatch", "Content\\GUI\\MainMenu\\op_quickmatch_normal", "Content\\GUI\\MainMenu\\op_quickmatch_selected");
+            menuControl.AddMenuOption("tournament", "Content\\GUI\\MainMenu\\op_tournament_normal", "Content\\GUI\\MainMenu\\op_tournament_selected");
+            menuControl.AddMenuOption("options", "Content\\GUI\\MainMenu\\op_options_normal", "Content\\GUI\\MainMenu\\op_options_selected");
             menuControl.AddMenuOption("howtoplay", "Content\\GUI\\MainMenu\\op_howtoplay_normal", "Content\\GUI\\MainMenu\\op_howtoplay_selected");
             menuControl.AddMenuOption("credits", "Content\\GUI\\MainMenu\\op_credits_normal", "Content\\GUI\\MainMenu\\op_credits_selected");
             menuControl.AddMenuOption("quit", "Content\\GUI\\MainMenu\\op_quit_normal", "Content\\GUI\\MainMenu\\op_quit_selected");

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Alrotec.XEngine.Screen.Controls;
-using Alrotec.XEngine.Graphics;
 
 namespace Alrotec.XtremeTableSoccer.GUI
 {

@@ -2,9 +2,8 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Alrotec.XEngine.Screen.Controls;
 using Alrotec.XtremeTableSoccer.Logic;
-using Alrotec.XEngine.Primitives;
 using Alrotec.XEngine.Screen;
-using Alrotec.XEngine.Screen.Controls.Form;
+using static Alrotec.XEngine.Screen.Controls.Form;
 
 namespace Alrotec.XtremeTableSoccer.GUI
 {

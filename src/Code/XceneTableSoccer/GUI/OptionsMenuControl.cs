@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Alrotec.XEngine;
 using Alrotec.XEngine.Screen.Controls;
-using Alrotec.XEngine.Screen.Controls.Form;
+using static Alrotec.XEngine.Screen.Controls.Form;
 using Alrotec.XEngine.Screen;
 
 namespace Alrotec.XtremeTableSoccer.GUI

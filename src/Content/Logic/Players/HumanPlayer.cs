@@ -70,12 +70,12 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
 
         private void padManager_OnBeforePlayerPadUpdate(GamePadState state)
         {
-            if (matchObject.CurrentState != MatchObject.MatchObjectStates.Play)
+            if (matchObject.CurrentState != Match.MatchStates.BallInPlay)
                 return;
 
             Side side = defenseHand.Stick.Side;
 
-            if (CurrentState == PlayerStates.Normal)
+            if (CurrentState == PlayerStates.Inmediate)
             {                
                 doInmediateMovement(side);
                 detectKick(side);

@@ -1,7 +1,6 @@
 using Alrotec.XEngine;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using Alrotec.XEngine.SoundObjects;
 using Alrotec.XtremeTableSoccer.GameStates;
 
 namespace Alrotec.XtremeTableSoccer

@@ -3,10 +3,10 @@ using Alrotec.XEngine.Screen.Controls;
 using Alrotec.XEngine.Audio;
 using Microsoft.Xna.Framework.Audio;
 
-using XEngine = Alrotec.XEngine.Engine;
 
 namespace Alrotec.XtremeTableSoccer.GUI
 {
+    using XEngine = Alrotec.XEngine.Engine;
     public class InGameEndForm : Form
     {
         private enum FormState

@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 
 using Alrotec.XEngine.Screen.Controls;
-using Alrotec.XEngine.Screen.Controls.Form;
+using static Alrotec.XEngine.Screen.Controls.Form;
 using Alrotec.XtremeTableSoccer.GUI.Controls;
 
 
@@ -257,10 +257,10 @@ namespace Alrotec.XtremeTableSoccer.GUI
             int numLocals = 0;
             int numVisitors = 0;
 
-            if (matchOptions.localController1 != Logic.MatchOptions.Controllers.disabled) numLocals++;
-            if (matchOptions.localController2 != Logic.MatchOptions.Controllers.disabled) numLocals++;
-            if (matchOptions.visitorController1 != Logic.MatchOptions.Controllers.disabled) numVisitors++;
-            if (matchOptions.visitorController2 != Logic.MatchOptions.Controllers.disabled) numVisitors++;
+            if (matchOptions.localController1 != Logic.MatchOptions.Controllers.none) numLocals++;
+            if (matchOptions.localController2 != Logic.MatchOptions.Controllers.none) numLocals++;
+            if (matchOptions.visitorController1 != Logic.MatchOptions.Controllers.none) numVisitors++;
+            if (matchOptions.visitorController2 != Logic.MatchOptions.Controllers.none) numVisitors++;
 
             if (numLocals == 0)
             {

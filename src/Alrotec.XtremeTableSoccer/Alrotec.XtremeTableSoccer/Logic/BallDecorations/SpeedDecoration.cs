@@ -3,7 +3,6 @@ using Alrotec.XEngine.Logic;
 using Alrotec.XEngine.Rendering;
 using Alrotec.XEngine.Scene;
 using Alrotec.XEngine;
-using Alrotec.XEngine.Physics.Shapes;
 using Microsoft.Xna.Framework;
 using Alrotec.XEngine.Rendering.Objects;
 

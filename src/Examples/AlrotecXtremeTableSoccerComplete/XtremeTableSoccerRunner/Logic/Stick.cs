@@ -6,9 +6,7 @@ using Alrotec.XEngine;
 using Alrotec.XEngine.Rendering;
 using Microsoft.Xna.Framework;
 using XnaDevRu.Bullet;
-using XnaDevRu.Bullet.Collision;
 using XnaDevRu.Bullet.Dynamics;
-using XnaDevRu.Bullet.LinearMath;
 using Alrotec.XEngine.Rendering.Objects;
 using Alrotec.XtremeTableSoccer.Logic.StickAnimations;
 

@@ -1,10 +1,10 @@
 using Alrotec.XEngine.Logic;
 using System.Xml;
 using XmlElement = System.Xml.XmlElement;
-using XEngine = Alrotec.XEngine.Engine;
 
 namespace Alrotec.XtremeTableSoccer.Logic
 {
+    using XEngine = Alrotec.XEngine.Engine;
     public class Table: LogicNode
     {
         private Custom.Entities.TableMesh tableMesh;
