@@ -97,11 +97,6 @@ namespace XnaDevRu.Bullet
             get { return body; }
         }
 
-        internal bool IsStaticObject
-        {
-            get { return JitterMotionType == MotionType.Static; }
-        }
-
         internal bool IsKinematicObject
         {
             get { return JitterMotionType == MotionType.Kinematic; }

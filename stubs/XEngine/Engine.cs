@@ -151,6 +151,8 @@ namespace Alrotec.XEngine
 
         private Engine()
         {
+            graphicDeviceManager = new GraphicsDeviceManager();
+            spriteBatch = new SpriteBatch(graphicDeviceManager.GraphicsDevice);
             GamePad.Reset();
             for (int i = 0; i < 4; i++)
                 scriptPads[i] = new ScriptPad((PlayerIndex)i);
@@ -161,25 +163,27 @@ namespace Alrotec.XEngine
         #region Methods
 
         /// <summary>
-        /// Initializes the game and runs the script of standard input until it ends or Stop is called.
+        /// Initializes the game and runs the script of standard input until it ends or Stop is called;
+        /// the next run starts with a new engine.
         /// </summary>
         public void Run()
         {
-            running = true;
-            if (OnBeforeInitialize != null)
-                OnBeforeInitialize();
+            try
+            {
+                running = true;
+                if (OnBeforeInitialize != null)
+                    OnBeforeInitialize();
+                if (OnAfterInitialize != null)
+                    OnAfterInitialize();
 
-            graphicDeviceManager = new GraphicsDeviceManager();
-            spriteBatch = new SpriteBatch(graphicDeviceManager.GraphicsDevice);
-
-            if (OnAfterInitialize != null)
-                OnAfterInitialize();
-
-            string line;
-            while (running && (line = Console.In.ReadLine()) != null)
-                runCommand(line.Trim());
-
-            instance = null;
+                string line;
+                while (running && (line = Console.In.ReadLine()) != null)
+                    runCommand(line.Trim());
+            }
+            finally
+            {
+                instance = null;
+            }
         }
 
         public void Stop()

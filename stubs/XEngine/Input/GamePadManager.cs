@@ -33,11 +33,6 @@ namespace Alrotec.XEngine.Input
             get { return state; }
         }
 
-        internal GamePadState PreviousState
-        {
-            get { return previousState; }
-        }
-
         public PatternManager Patterns
         {
             get { return patterns; }

@@ -4,7 +4,6 @@
 
 using Alrotec.XEngine.Scene;
 using Microsoft.Xna.Framework;
-using XnaDevRu.Bullet;
 using XnaDevRu.Bullet.LinearMath;
 
 namespace Alrotec.XEngine.Physics
@@ -27,7 +26,6 @@ namespace Alrotec.XEngine.Physics
 
         private SceneNode sceneNode;
         private TransformType transformType;
-        private CollisionObject collisionObject;
 
         #endregion
 
@@ -41,15 +39,6 @@ namespace Alrotec.XEngine.Physics
 
         #endregion
 
-        #region Properties
-
-        internal CollisionObject CollisionObject
-        {
-            get { return collisionObject; }
-            set { collisionObject = value; }
-        }
-
-        #endregion
 
         #region MotionState
 

@@ -150,7 +150,6 @@ namespace Alrotec.XEngine.Physics
 
         private CollisionObject register(CollisionNode collisionNode, RigidBody body)
         {
-            collisionNode.CollisionObject = body;
             collisionNodes.Add(body, collisionNode);
             world.AddRigidBody(body);
             return body;

@@ -25,14 +25,6 @@ namespace Microsoft.Xna.Framework.Audio
 
         #endregion
 
-        #region Properties
-
-        public string Name
-        {
-            get { return name; }
-        }
-
-        #endregion
 
         #region Methods
 

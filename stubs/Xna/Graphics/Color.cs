@@ -23,32 +23,9 @@ namespace Microsoft.Xna.Framework.Graphics
             this.a = a;
         }
 
-        /// <summary>
-        /// A colour from components in 0..1 (clamped).
-        /// </summary>
-        public Color(Vector4 vector)
-            : this(toByte(vector.X), toByte(vector.Y), toByte(vector.Z), toByte(vector.W))
-        {
-        }
-
         #endregion
 
         #region Properties
-
-        public byte R
-        {
-            get { return r; }
-        }
-
-        public byte G
-        {
-            get { return g; }
-        }
-
-        public byte B
-        {
-            get { return b; }
-        }
 
         public byte A
         {
@@ -63,15 +40,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public static Color White
         {
             get { return new Color(255, 255, 255, 255); }
-        }
-
-        #endregion
-
-        #region Private Methods
-
-        private static byte toByte(float value)
-        {
-            return (byte)Math.Round(Math.Clamp(value, 0.0f, 1.0f) * 255.0f);
         }
 
         #endregion

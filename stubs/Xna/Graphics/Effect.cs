@@ -105,22 +105,12 @@ namespace Microsoft.Xna.Framework.Graphics
             this.value = value;
         }
 
-        public void SetValue(Vector3 value)
-        {
-            this.value = value;
-        }
-
         public void SetValue(Vector4 value)
         {
             this.value = value;
         }
 
         public void SetValue(Matrix value)
-        {
-            this.value = value;
-        }
-
-        public void SetValue(Texture2D value)
         {
             this.value = value;
         }

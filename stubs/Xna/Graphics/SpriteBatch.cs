@@ -32,11 +32,6 @@ namespace Microsoft.Xna.Framework.Graphics
         {
         }
 
-        public void Draw(Texture2D texture, Rectangle destinationRectangle, Color color)
-        {
-            recordSprite(texture, destinationRectangle, color);
-        }
-
         public void Draw(Texture2D texture, Rectangle destinationRectangle, Rectangle? sourceRectangle, Color color,
             float rotation, Vector2 origin, SpriteEffects effects, float layerDepth)
         {

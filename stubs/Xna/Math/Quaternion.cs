@@ -43,11 +43,6 @@ namespace Microsoft.Xna.Framework
             return new Quaternion(NQuaternion.CreateFromAxisAngle(axis.ToNumerics(), angle));
         }
 
-        public static Quaternion Normalize(Quaternion quaternion)
-        {
-            return new Quaternion(NQuaternion.Normalize(quaternion.ToNumerics()));
-        }
-
         public static Quaternion Inverse(Quaternion quaternion)
         {
             return new Quaternion(NQuaternion.Inverse(quaternion.ToNumerics()));

@@ -71,11 +71,6 @@ namespace Microsoft.Xna.Framework
             return ToNumerics().Length();
         }
 
-        public static Vector3 Normalize(Vector3 value)
-        {
-            return new Vector3(NVector3.Normalize(value.ToNumerics()));
-        }
-
         public static Vector3 Multiply(Vector3 value1, float scaleFactor)
         {
             return value1 * scaleFactor;
@@ -106,11 +101,6 @@ namespace Microsoft.Xna.Framework
 
         #region Operators
 
-        public static Vector3 operator +(Vector3 value1, Vector3 value2)
-        {
-            return new Vector3(value1.X + value2.X, value1.Y + value2.Y, value1.Z + value2.Z);
-        }
-
         public static Vector3 operator -(Vector3 value1, Vector3 value2)
         {
             return new Vector3(value1.X - value2.X, value1.Y - value2.Y, value1.Z - value2.Z);
@@ -124,35 +114,6 @@ namespace Microsoft.Xna.Framework
         public static Vector3 operator *(Vector3 value, float scaleFactor)
         {
             return new Vector3(value.X * scaleFactor, value.Y * scaleFactor, value.Z * scaleFactor);
-        }
-
-        public static Vector3 operator *(float scaleFactor, Vector3 value)
-        {
-            return value * scaleFactor;
-        }
-
-        public static bool operator ==(Vector3 value1, Vector3 value2)
-        {
-            return value1.X == value2.X && value1.Y == value2.Y && value1.Z == value2.Z;
-        }
-
-        public static bool operator !=(Vector3 value1, Vector3 value2)
-        {
-            return !(value1 == value2);
-        }
-
-        #endregion
-
-        #region Equality
-
-        public override bool Equals(object obj)
-        {
-            return obj is Vector3 other && this == other;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(X, Y, Z);
         }
 
         #endregion
