@@ -122,39 +122,9 @@ namespace Microsoft.Xna.Framework.Input
 
         #region Properties
 
-        public ButtonState A
-        {
-            get { return stateOf(Buttons.A); }
-        }
-
-        public ButtonState B
-        {
-            get { return stateOf(Buttons.B); }
-        }
-
-        public ButtonState X
-        {
-            get { return stateOf(Buttons.X); }
-        }
-
-        public ButtonState Y
-        {
-            get { return stateOf(Buttons.Y); }
-        }
-
         public ButtonState Start
         {
             get { return stateOf(Buttons.Start); }
-        }
-
-        public ButtonState Back
-        {
-            get { return stateOf(Buttons.Back); }
-        }
-
-        public ButtonState LeftShoulder
-        {
-            get { return stateOf(Buttons.LeftShoulder); }
         }
 
         public ButtonState RightShoulder
