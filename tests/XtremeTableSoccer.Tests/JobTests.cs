@@ -125,12 +125,14 @@ namespace XtremeTableSoccer.Tests
         [Fact]
         public void Job09_Match_BallLaunched_PadsMoveSticks_AGoalIsCelebratedCountedAndTheBallRelaunched()
         {
-            string[] t = Run(QuickMatch("1L 2V"), "wait 6", "show", "wait 6", LocalGoal, "wait 7", "show");
+            string[] t = Run(QuickMatch("1L 2V"), "wait 6", "show", "wait 6", LocalGoal, "wait 7", "show",
+                "tap 1 X", "tap 1 Y", "tap 1 X");
             var f = Frames(t);
             Assert.Single(Entities(f[0], "BallMesh"));
             Assert.InRange(Entities(f[0], "BallMesh")[0][1], 58.5f, 59.5f);
             Assert.True(Has(f[0], "text 520 28 00") && Has(f[0], "text 720 28 00"));
-            InOrder(t, "notify InGameIntroForm START", "cue ingame play", "frame", "cue goal play", "notify InGameGoalForm LOCAL", "frame");
+            InOrder(t, "notify InGameIntroForm START", "cue ingame play", "frame", "cue goal play", "notify InGameGoalForm LOCAL", "frame",
+                "cue kickTable play");
             Assert.True(Has(f[1], "text 520 28 01") && Has(f[1], "text 720 28 00"));
             Assert.True(string.CompareOrdinal(Clock(f[0]), "00:05") > 0 && string.CompareOrdinal(Clock(f[1]), "00:25") > 0, "the clock runs");
             Assert.Single(Entities(f[1], "BallMesh"));
