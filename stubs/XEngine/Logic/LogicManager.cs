@@ -31,9 +31,7 @@ namespace Alrotec.XEngine.Logic
             string[] parts = path.Split('\\');
             node.Name = prefix + parts[parts.Length - 1];
 
-            XmlDocument xdoc = new XmlDocument();
-            xdoc.Load(Path.Combine(AppContext.BaseDirectory, Path.Combine(parts) + ".xml"));
-            node.OnParse(xdoc);
+            node.OnParse(LoadDocument(path));
             node.Parent = parent;
 
             nodes.Add(node);
@@ -58,6 +56,16 @@ namespace Alrotec.XEngine.Logic
             node.OnDestroy();
             foreach (LogicNode child in nodes.Where(child => child.Parent == node).ToList())
                 DestroyLogicNode(child);
+        }
+
+        /// <summary>
+        /// Reads the XML file of a data path (Content\\...), relative to the output folder.
+        /// </summary>
+        internal static XmlDocument LoadDocument(string path)
+        {
+            XmlDocument xdoc = new XmlDocument();
+            xdoc.Load(Path.Combine(AppContext.BaseDirectory, Path.Combine(path.Split('\\')) + ".xml"));
+            return xdoc;
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for the Alrotec XEngine: the button patterns that a pad watches.
-using System.Xml;
+using Alrotec.XEngine.Logic;
 using Microsoft.Xna.Framework.Input;
 
 namespace Alrotec.XEngine.Input.Pattern
@@ -16,9 +16,7 @@ namespace Alrotec.XEngine.Input.Pattern
 
         public GamePadPattern Load(string path)
         {
-            XmlDocument xdoc = new XmlDocument();
-            xdoc.Load(Path.Combine(AppContext.BaseDirectory, Path.Combine(path.Split('\\')) + ".xml"));
-            GamePadPattern pattern = new GamePadPattern(xdoc);
+            GamePadPattern pattern = new GamePadPattern(LogicManager.LoadDocument(path));
             patterns.Add(pattern);
             return pattern;
         }
