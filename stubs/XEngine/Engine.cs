@@ -227,9 +227,11 @@ namespace Alrotec.XEngine
                         pad(words[1]).SetButton(Enum.Parse<Buttons>(words[2]), words[0] == "press");
                         return;
                     case "tap":
-                        pad(words[1]).SetButton(Enum.Parse<Buttons>(words[2]), true);
+                        ScriptPad tapped = pad(words[1]);
+                        Buttons button = Enum.Parse<Buttons>(words[2]);
+                        tapped.SetButton(button, true);
                         runFrame();
-                        pad(words[1]).SetButton(Enum.Parse<Buttons>(words[2]), false);
+                        tapped.SetButton(button, false);
                         runFrame();
                         return;
                     case "stick":

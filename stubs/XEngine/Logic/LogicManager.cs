@@ -59,7 +59,7 @@ namespace Alrotec.XEngine.Logic
         }
 
         /// <summary>
-        /// Reads the XML file of a data path (Content\\...), relative to the output folder.
+        /// Reads the XML file of a data path (Content\...), relative to the output folder.
         /// </summary>
         internal static XmlDocument LoadDocument(string path)
         {

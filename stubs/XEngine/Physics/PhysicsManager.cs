@@ -30,7 +30,7 @@ namespace Alrotec.XEngine.Physics
         #region Fields
 
         private DiscreteDynamicsWorld world;
-        private Dictionary<CollisionObject, CollisionNode> collisionNodes = new Dictionary<CollisionObject, CollisionNode>();
+        private HashSet<CollisionObject> collisionObjects = new HashSet<CollisionObject>();
         private bool paused;
 
         #endregion
@@ -65,7 +65,7 @@ namespace Alrotec.XEngine.Physics
             {
                 world.Dispose();
             }
-            collisionNodes.Clear();
+            collisionObjects.Clear();
             world = new DiscreteDynamicsWorld();
             world.Gravity = new Vector3(0, Gravity, 0);
         }
@@ -88,7 +88,7 @@ namespace Alrotec.XEngine.Physics
                 body.Restitution = DynamicRestitution;
                 body.Friction = DynamicFriction;
             }
-            return register(collisionNode, body);
+            return register(body);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Alrotec.XEngine.Physics
             body.ActivationState = ActivationState.DisableDeactivation;
             body.Restitution = KinematicRestitution;
             body.Friction = KinematicFriction;
-            return register(collisionNode, body);
+            return register(body);
         }
 
         /// <summary>
@@ -115,13 +115,13 @@ namespace Alrotec.XEngine.Physics
 
         public void AddCollisionObject(CollisionObject collisionObject)
         {
-            if (collisionObject == null || !collisionNodes.ContainsKey(collisionObject)) return;
+            if (collisionObject == null || !collisionObjects.Contains(collisionObject)) return;
             world.AddRigidBody(RigidBody.Upcast(collisionObject));
         }
 
         public void RemoveCollisionObject(CollisionObject collisionObject)
         {
-            if (collisionObject == null || !collisionNodes.ContainsKey(collisionObject)) return;
+            if (collisionObject == null || !collisionObjects.Contains(collisionObject)) return;
             world.RemoveRigidBody(RigidBody.Upcast(collisionObject));
         }
 
@@ -130,9 +130,9 @@ namespace Alrotec.XEngine.Physics
         /// </summary>
         public void DestroyObject(CollisionObject collisionObject)
         {
-            if (collisionObject == null || !collisionNodes.ContainsKey(collisionObject)) return;
+            if (collisionObject == null || !collisionObjects.Contains(collisionObject)) return;
             world.RemoveRigidBody(RigidBody.Upcast(collisionObject));
-            collisionNodes.Remove(collisionObject);
+            collisionObjects.Remove(collisionObject);
         }
 
         /// <summary>
@@ -148,9 +148,9 @@ namespace Alrotec.XEngine.Physics
 
         #region Private methods
 
-        private CollisionObject register(CollisionNode collisionNode, RigidBody body)
+        private CollisionObject register(RigidBody body)
         {
-            collisionNodes.Add(body, collisionNode);
+            collisionObjects.Add(body);
             world.AddRigidBody(body);
             return body;
         }
