@@ -35,11 +35,11 @@ namespace XtremeTableSoccer.Tests
             return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
         }
 
-        /// <summary>Drops the engine built by an in-process test (a run ends with a new engine).</summary>
-        public static void FreshEngine()
+        /// <summary>Runs the engine built by an in-process test on the script lines, then drops it (a run ends with a new engine).</summary>
+        public static void FreshEngine(params string[] script)
         {
             TextReader oldIn = Console.In;
-            Console.SetIn(new StringReader(""));
+            Console.SetIn(new StringReader(string.Join("\n", script)));
             try { Engine.Instance.Run(); }
             finally { Console.SetIn(oldIn); }
         }

@@ -1,6 +1,8 @@
 // The rules the jobs rest on: in-process on the game's objects, or through the screens by script.
 using System.Globalization;
+using System.Reflection;
 using Alrotec.XEngine;
+using Alrotec.XEngine.Screen.Controls;
 using Alrotec.XtremeTableSoccer.GUI.Controls;
 using Alrotec.XtremeTableSoccer.Logic;
 using Alrotec.XtremeTableSoccer.Logic.Mods;
@@ -64,6 +66,21 @@ namespace XtremeTableSoccer.Tests
             for (int i = 0; i < pads.Length; i++)
                 Assert.Equal(pads.Take(i + 1).Select(p => float.Parse(p[1], CultureInfo.InvariantCulture)).OrderBy(z => z),
                     Moved(frames[i], Home.Concat(Visitors).ToArray()).OrderBy(z => z));
+        }
+
+        // PadControl: a pad pushed to a side slides its tile there, to the position the side was given.
+        [Theory]
+        [InlineData("DPadLeft", 200)]
+        [InlineData("DPadRight", 900)]
+        public void APadSlidesToThePositionGivenToItsSide(string push, int position)
+        {
+            var pad = new PadControl(@"Content\GUI\GamePads\gamepad1", Engine.Instance.InputManger.Pads.PlayerOne);
+            pad.LocalXPosition = 200;
+            pad.VisitorXPosition = 900;
+            FreshEngine("press 1 " + push, "wait 0.05");
+            for (int i = 0; i < 30; i++)
+                pad.Update(1f / 60);
+            Assert.Equal(position, ((ScreenControl)typeof(PadControl).GetField("padTile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pad)).X);
         }
 
         // ChooseMatchOptionsControl.SaveOptions: a side with no pad gets as many computer players as the other side has pads.
@@ -135,6 +152,24 @@ namespace XtremeTableSoccer.Tests
             ball.Position = new Vector3(x, y, z);
             Assert.Equal(new[] { localGoal, visitorGoal, inField },
                 new[] { physics.IsLocalGoal(ball), physics.IsVisitorGoal(ball), physics.IsBallInField(ball) });
+        }
+
+        // TablePhysics: the crossbar over a goal mouth sends a high ball back onto the table.
+        [Fact]
+        public void TheCrossbarKeepsAHighBallInTheField()
+        {
+            Engine.Instance.PhysicsManager.CreatePhysicsWorld();
+            var physics = new TablePhysics();
+            Engine.Instance.LogicManager.RegisterLogicObject(physics, @"Content\Logic\TablePhysics");
+            typeof(TablePhysics).GetMethod("OnUpdate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(physics, new object[] { 1f / 60 });
+            var ball = new Ball();
+            Engine.Instance.LogicManager.RegisterLogicObject(ball, @"Content\Logic\Ball\Ball");
+            ball.Position = new Vector3(0, 71.4f, 30);
+            ball.CreatePhysics();
+            ball.RigidBody.ApplyCentralImpulse(new Vector3(0, 0, 1000));
+            for (int i = 0; i < 10; i++)
+                Engine.Instance.PhysicsManager.Update(1f / 60);
+            Assert.True(physics.IsBallInField(ball) && ball.Position.Z < 37.8f, $"the ball is at z {ball.Position.Z}");
         }
 
         [Theory]

@@ -104,6 +104,8 @@ namespace Alrotec.XtremeTableSoccer.Logic
                 goalCubes[3].CreatePhysics();
                 sideCubes[0].CreatePhysics();
                 sideCubes[1].CreatePhysics();
+                topCubes[0].CreatePhysics();
+                topCubes[1].CreatePhysics();
 
                 physicsCreated = true;
             }

@@ -221,13 +221,25 @@ namespace Alrotec.XtremeTableSoccer.GUI.Controls
         public int LocalXPosition
         {
             get { return localXPosition; }
-            set { localXPosition = value; }
+            set
+            {
+                localXPosition = value;
+                localAnimator = new ControlAnimator(animationSpeed);
+                localAnimator.AddPositionKeyFrame(padTile, 0f, animationSpeed, centerXPosition, localXPosition, 0, 0);
+                localAnimator.OnAnimationFinished += new ControlAnimator.ControlAnimatorNotification(localAnimator_OnAnimationFinished);
+            }
         }
 
         public int VisitorXPosition
         {
             get { return visitorXPosition; }
-            set { visitorXPosition = value; }
+            set
+            {
+                visitorXPosition = value;
+                visitorAnimator = new ControlAnimator(animationSpeed);
+                visitorAnimator.AddPositionKeyFrame(padTile, 0f, animationSpeed, centerXPosition, visitorXPosition, 0, 0);
+                visitorAnimator.OnAnimationFinished += new ControlAnimator.ControlAnimatorNotification(visitorAnimator_OnAnimationFinished);
+            }
         }
 
         public bool CanMoveToLocal
