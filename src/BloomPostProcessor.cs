@@ -196,10 +196,8 @@ namespace Alrotec.XtremeTableSoccer.Custom.Post
         {
             float theta = 4.0f;
 
-            float theta2 = theta;
-
-            return (float)((1.0 / Math.Sqrt(2 * Math.PI * theta2)) *
-                           Math.Exp(-(n * n) / (2 * theta2 * theta2)));
+            return (float)((1.0 / Math.Sqrt(2 * Math.PI * theta)) *
+                           Math.Exp(-(n * n) / (2 * theta * theta)));
         }
     }
 }

@@ -98,7 +98,7 @@ namespace Alrotec.XtremeTableSoccer.Logic
 
 
             Vector3 speed = ballSceneNode.Position - lastPosition;
-            ballSpeed = (float)((Math.Abs(speed.Length()) / elapsedTime));
+            ballSpeed = Math.Abs(speed.Length()) / elapsedTime;
             lastPosition = ballSceneNode.Position;
 
             if (ballBody != null)

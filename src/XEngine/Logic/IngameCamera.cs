@@ -49,7 +49,6 @@ namespace Alrotec.XtremeTableSoccer.Logic
 
         public override void OnDestroy()
         {
-            return;
         }
 
         protected override void OnUpdate(float elapsedTime)

@@ -134,8 +134,6 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
         private void detectKick(Side side)
         {
 
-            float leftTrigger = padManager.State.Triggers.Left;
-            float rightTrigger = padManager.State.Triggers.Right;
             if (padManager.State.Buttons.RightShoulder == ButtonState.Released)
                 kickTrigger = false;
 
@@ -203,8 +201,6 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
    
         private void detectReleaseKick(Side side)
         {
-            float leftTrigger = padManager.State.Triggers.Left;
-            float rightTrigger = padManager.State.Triggers.Right;
             if (padManager.State.Buttons.RightShoulder == ButtonState.Released)
             {                
                 changeState(PlayerStates.ReleasingKick);

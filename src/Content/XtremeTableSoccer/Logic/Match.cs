@@ -221,12 +221,10 @@ namespace Alrotec.XtremeTableSoccer.Logic
 
         private void CreateMatch()
         {
-            Player player1 = null, player2 = null, player3 = null, player4 = null;
-
-            player1 = createAppropiatePlayer(matchOptions.localController1, "l1_");
-            player2 = createAppropiatePlayer(matchOptions.localController2, "l2_");
-            player3 = createAppropiatePlayer(matchOptions.visitorController1, "v1_");
-            player4 = createAppropiatePlayer(matchOptions.visitorController2, "v2_");
+            Player player1 = createAppropiatePlayer(matchOptions.localController1, "l1_");
+            Player player2 = createAppropiatePlayer(matchOptions.localController2, "l2_");
+            Player player3 = createAppropiatePlayer(matchOptions.visitorController1, "v1_");
+            Player player4 = createAppropiatePlayer(matchOptions.visitorController2, "v2_");
 
             if (player1 != null) tableObject.SideLocals.AddPlayer(player1);
             if (player2 != null) tableObject.SideLocals.AddPlayer(player2);

@@ -187,7 +187,7 @@ namespace Alrotec.XtremeTableSoccer.Logic
         }
         public Vector3 GetBallDistance(Ball ball)
         {
-            return new Vector3(ball.Position.X, ball.Position.Y, ball.Position.Z) - new Vector3(manNode.WorldMatrix.Translation.X, manNode.WorldMatrix.Translation.Y, manNode.WorldMatrix.Translation.Z);
+            return ball.Position - manNode.WorldMatrix.Translation;
         }
         #region Propiedades
         /// <summary>

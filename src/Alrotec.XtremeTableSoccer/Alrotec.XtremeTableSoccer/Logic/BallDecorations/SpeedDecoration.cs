@@ -85,7 +85,7 @@ namespace Alrotec.XtremeTableSoccer.Logic.BallDecorations
                 //Cálculo de velocidad
                 Vector3 length = previousPosition - ball.Position;
                 previousPosition = ball.Position;
-                float speed = (float)(length.Length() / elapsedTime);
+                float speed = length.Length() / elapsedTime;
 
                 //Activación/Desactivación de la decoración
                 decorNode.Visible = (Math.Abs(speed) > minSpeed);

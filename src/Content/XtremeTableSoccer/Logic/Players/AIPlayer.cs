@@ -217,10 +217,10 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
             float absDist = Math.Abs(distanceZ);
 
             if (distanceZ > 0.25f)
-                doRotationStick(hand, (float)Math.Cos((double)(-absDist)) * turningMultiplyer);
+                doRotationStick(hand, (float)Math.Cos(-absDist) * turningMultiplyer);
             else
                 if (distanceZ < -0.25f)
-                    doRotationStick(hand, (float)Math.Cos((double)absDist) * turningMultiplyer);
+                    doRotationStick(hand, (float)Math.Cos(absDist) * turningMultiplyer);
 
             if (ball.BallSpeed < 0.1f && absDist < 5.0f)
             {

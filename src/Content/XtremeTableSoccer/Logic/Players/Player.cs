@@ -232,9 +232,7 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
 
         protected void changeState(PlayerStates newState)
         {
-            bool res = onChangeState(newState);
-
-            if (res)
+            if (onChangeState(newState))
             {
                 switch (newState)
                 {
@@ -318,14 +316,14 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
         private void displaceHand(Hand hand, float elapsedTime)
         {
             hand.Stick.Displacement += hand.displacementInstantSpeed *
-                                                (float)elapsedTime;
+                                                elapsedTime;
             hand.displacementInstantSpeed = 0.0f;
         }
 
         private void rotateHand(Hand hand, float elapsedTime)
         {
             hand.Stick.Turning += hand.rotationInstantSpeed *
-                                                (float)elapsedTime;
+                                                elapsedTime;
 
             if (hand.Stick.Turning > turningLimit)
                 hand.Stick.Turning = turningLimit;

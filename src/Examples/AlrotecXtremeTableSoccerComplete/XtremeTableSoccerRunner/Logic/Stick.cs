@@ -282,7 +282,7 @@ namespace Alrotec.XtremeTableSoccer.Logic
             animationPool = null;
             stickMesh = null;
             stickCollision = null;
-            stickBody = null;;
+            stickBody = null;
         }
 
         protected override void OnUpdate(float elapsedTime)

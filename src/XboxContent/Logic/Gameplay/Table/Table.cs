@@ -109,7 +109,7 @@ namespace Alrotec.XtremeTableSoccer.Logic
 
         public void doKickTable()
         {
-            (parentLogicNode as Match).doKickTable();
+            Match.doKickTable();
         }
 
     }
