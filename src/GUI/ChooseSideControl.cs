@@ -54,8 +54,6 @@ namespace Alrotec.XtremeTableSoccer.GUI
         public ChooseSideControl()
         {
             
-            int tableWidth = 1280; 
-            
 
             Bg = new TexturedTile("Content\\GUI\\ChooseSide\\select_side_bg", "Content\\Shaders\\GUI\\TextureAlpha");
             Bg.DockMode = DockingModes.Center;
@@ -93,7 +91,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
 
 
             pads[0] = new PadControl("Content\\GUI\\GamePads\\gamepad1", Engine.Instance.InputManger.Pads.PlayerOne);
-            pads[0].Width = tableWidth;
+            pads[0].Width = LAYOUT_CLIENT_WIDTH;
             pads[0].Height = padIconHeight;
             pads[0].TileHeight = padIconHeight;
             pads[0].TileWidth = padIconWidth;
@@ -105,7 +103,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
             this.AddChildControl(pads[0]);
 
             pads[1] = new PadControl("Content\\GUI\\GamePads\\gamepad2", Engine.Instance.InputManger.Pads.PlayerTwo);
-            pads[1].Width = tableWidth;
+            pads[1].Width = LAYOUT_CLIENT_WIDTH;
             pads[1].Height = padIconHeight;
             pads[1].TileHeight = padIconHeight;
             pads[1].TileWidth = padIconWidth;
@@ -116,7 +114,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
             this.AddChildControl(pads[1]);
 
             pads[2] = new PadControl("Content\\GUI\\GamePads\\gamepad3", Engine.Instance.InputManger.Pads.PlayerThree);
-            pads[2].Width = tableWidth;
+            pads[2].Width = LAYOUT_CLIENT_WIDTH;
             pads[2].Height = padIconHeight;
             pads[2].TileHeight = padIconHeight;
             pads[2].TileWidth = padIconWidth;
@@ -127,7 +125,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
             this.AddChildControl(pads[2]);
 
             pads[3] = new PadControl("Content\\GUI\\GamePads\\gamepad4", Engine.Instance.InputManger.Pads.PlayerFour);
-            pads[3].Width = tableWidth;
+            pads[3].Width = LAYOUT_CLIENT_WIDTH;
             pads[3].Height = padIconHeight;
             pads[3].TileHeight = padIconHeight;
             pads[3].TileWidth = padIconWidth;

@@ -17,8 +17,8 @@ namespace Alrotec.XtremeTableSoccer.GUI
             float width = 640.0f * 2.0f;
             float height = 360.0f * 2.0f;
             bg = new TexturedTile("Content\\GUI\\Intro\\bg", "Content\\Shaders\\GUI\\AlphaFactor");
-            bg.Width = 640.0f * 2.0f;
-            bg.Height = 360.0f * 2.0f;
+            bg.Width = width;
+            bg.Height = height;
             base.AddChildControl(bg);
             bg.Visible = true;
             bg.AlphaFactor = 0.0f;

@@ -28,7 +28,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
             menuBg = new TexturedTile("Content\\GUI\\InGame\\op_menu_bg", "Content\\Shaders\\GUI\\TextureAlpha");
             menuBg.DockMode = DockingModes.XCenter;
             menuBg.Width = 358;
-            menuBg.Height = 720;
+            menuBg.Height = Height;
             menuBg.X = 640 - menuBg.Width / 2;
             menuBg.Y = 0;
             this.AddChildControl(menuBg);
@@ -72,7 +72,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
             this.AddChildControl(menuTitle);
 
             decor = new TexturedTile("Content\\GUI\\InGame\\pause_decor", "Content\\Shaders\\GUI\\TextureAlpha");
-            decor.Width = 1280;
+            decor.Width = Width;
             decor.Height = 362;
             decor.DockMode = DockingModes.XStretch|DockingModes.YBottom;
             decor.X = 0;

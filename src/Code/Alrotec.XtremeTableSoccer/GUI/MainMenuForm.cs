@@ -478,13 +478,13 @@ namespace Alrotec.XtremeTableSoccer.GUI
             optionTitleBar.Height = 96;
             optionTitleBar.AlphaFactor = 0;
             optionTitleBar.X = 0;
-            optionTitleBar.Y = 720;
+            optionTitleBar.Y = WindowHeight;
 
             optionTitle.Width = 351;
             optionTitle.Height = 96;
             optionTitle.AlphaFactor = 0;
             optionTitle.X = 0;
-            optionTitle.Y = 720;
+            optionTitle.Y = WindowHeight;
 
             optionsMenu.Width = 915;
             optionsMenu.Height = 636;
@@ -511,11 +511,11 @@ namespace Alrotec.XtremeTableSoccer.GUI
 
             // Make the options title appear
             optionsMenuAnimator.AddAlphaKeyFrame(optionTitle, 0.5f, 0.8f, 0, 1);
-            optionsMenuAnimator.AddPositionKeyFrame(optionTitle, 0.5f, 0.8f, 0, 0, 720, 180);
+            optionsMenuAnimator.AddPositionKeyFrame(optionTitle, 0.5f, 0.8f, 0, 0, WindowHeight, 180);
 
             // Make the title's bar appear
             optionsMenuAnimator.AddAlphaKeyFrame(optionTitleBar, 0.8f, 1f, 0, 1);
-            optionsMenuAnimator.AddPositionKeyFrame(optionTitleBar, 0.8f, 1f, 0, 0, 720, 180);
+            optionsMenuAnimator.AddPositionKeyFrame(optionTitleBar, 0.8f, 1f, 0, 0, WindowHeight, 180);
 
             // Make the options menu show
             optionsMenuAnimator.AddPositionKeyFrame(optionsMenu, 1f, 1.5f, 0, 0, WindowHeight, WindowHeight - 636);

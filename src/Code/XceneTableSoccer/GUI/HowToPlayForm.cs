@@ -100,7 +100,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
 
         private void createBgAnimation(int WindowWidth, int WindowHeight)
         {
-            BgAnimator.AddPositionKeyFrame(Bg, 0f, 1f, 0, 0, 720, 0);
+            BgAnimator.AddPositionKeyFrame(Bg, 0f, 1f, 0, 0, WindowHeight, 0);
         }
 
         public void changeState(HowToPlayStates state)

@@ -48,8 +48,8 @@ namespace Alrotec.XtremeTableSoccer.GUI
             this.AddChildControl(Bg);
             Bg.X = 0f;
             Bg.Y = 0f;
-            Bg.Width = 915;
-            Bg.Height = 636;
+            Bg.Width = Width;
+            Bg.Height = Height;
             menuBg = new TexturedTile("Content\\GUI\\OptionsMenu\\op_menu_bg", "Content\\Shaders\\GUI\\TextureAlpha");
             this.AddChildControl(menuBg);
             menuBg.DockMode = DockingModes.DockLeft;

@@ -150,7 +150,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
                 case FormKeys.DownKey:
                     opList[selectedOptionIndex].Selected = false;
                     selectedOptionIndex++;
-                    if (selectedOptionIndex == 4)
+                    if (selectedOptionIndex == opList.Length)
                     {
                         selectedOptionIndex = 0;
                     }
@@ -162,7 +162,7 @@ namespace Alrotec.XtremeTableSoccer.GUI
                     selectedOptionIndex--;
                     if (selectedOptionIndex == -1)
                     {
-                        selectedOptionIndex = 3;
+                        selectedOptionIndex = opList.Length - 1;
                     }
                     opList[selectedOptionIndex].Selected = true;
                     break;
