@@ -97,8 +97,8 @@ namespace Alrotec.XtremeTableSoccer.Logic
             }
 
 
-            Vector3 speed = ballSceneNode.Position - lastPosition;
-            ballSpeed = Math.Abs(speed.Length()) / elapsedTime;
+            Vector3 displacement = ballSceneNode.Position - lastPosition;
+            ballSpeed = Math.Abs(displacement.Length()) / elapsedTime;
             lastPosition = ballSceneNode.Position;
 
             if (ballBody != null)

@@ -53,9 +53,9 @@ namespace Alrotec.XtremeTableSoccer.Logic.StickAnimations
 
         #region Constructors & Destructors
 
-        public StickAnimation(Stick stickObject, double TotalTime)
+        public StickAnimation(Stick stickObject, double totalTime)
         {
-            totalTime = TotalTime;
+            this.totalTime = totalTime;
             this.stickObject = stickObject;
         }
 

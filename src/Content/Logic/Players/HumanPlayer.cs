@@ -164,7 +164,7 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
 
         private void doInmediateMovement(Side side)
         {
-            float valueTorque;
+            float direction;
             Vector2 defenseThumbStick;
             Vector2 attackThumbStick;
 
@@ -172,18 +172,18 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
             {
                 defenseThumbStick = padManager.State.ThumbSticks.Left;
                 attackThumbStick = padManager.State.ThumbSticks.Right;
-                valueTorque = -1;
+                direction = -1;
             }
             else
             {
                 defenseThumbStick = padManager.State.ThumbSticks.Right;
                 attackThumbStick = padManager.State.ThumbSticks.Left;
-                valueTorque = 1;
+                direction = 1;
             }
 
 
-            doDisplaceStick(defenseHand, defenseThumbStick.Y * valueTorque, false);
-            doDisplaceStick(attackHand, attackThumbStick.Y * valueTorque, false);
+            doDisplaceStick(defenseHand, defenseThumbStick.Y * direction, false);
+            doDisplaceStick(attackHand, attackThumbStick.Y * direction, false);
 
             if (Math.Abs(defenseThumbStick.X) < 0.15f)
             {
@@ -192,10 +192,10 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
             else
             {
                 mustStabilizeDeffenseHand = false;
-                doRotationStick(defenseHand, -defenseThumbStick.X * valueTorque);
+                doRotationStick(defenseHand, -defenseThumbStick.X * direction);
             }
 
-            doRotationStick(attackHand, -attackThumbStick.X * valueTorque);
+            doRotationStick(attackHand, -attackThumbStick.X * direction);
         }
 
    

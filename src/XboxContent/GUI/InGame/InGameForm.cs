@@ -72,7 +72,7 @@ namespace Alrotec.XtremeTableSoccer.GUI.Controls
             doorAnimator.AddSizeKeyFrame(doorTile, 0.3f, 1.2f, 1280, (int)titleWidth, 720, (int)titleHeight);
             doorAnimator.AddPositionKeyFrame(doorTile, 0.3f, 1.2f, 0, 640 - (int)titleWidth / 2, 0, 360 - (int)titleHeight / 2 - 30);
             doorAnimator.AddAlphaKeyFrame(doorTile, 0.5f, 1f, 0f, 1f);
-            doorAnimator.OnAnimationFinished += new ControlAnimator.ControlAnimatorNotification(goalAnimator_OnAnimationFinished);
+            doorAnimator.OnAnimationFinished += new ControlAnimator.ControlAnimatorNotification(doorAnimator_OnAnimationFinished);
         }
 
         protected virtual void createFirstControls()
@@ -80,7 +80,7 @@ namespace Alrotec.XtremeTableSoccer.GUI.Controls
             
         }
 
-        private void goalAnimator_OnAnimationFinished()
+        private void doorAnimator_OnAnimationFinished()
         {
             switch (formState)
             {

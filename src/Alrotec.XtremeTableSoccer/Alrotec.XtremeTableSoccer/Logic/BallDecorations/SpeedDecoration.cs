@@ -83,9 +83,9 @@ namespace Alrotec.XtremeTableSoccer.Logic.BallDecorations
                 decorNode.Position = ball.Position;
 
                 //Cálculo de velocidad
-                Vector3 length = previousPosition - ball.Position;
+                Vector3 displacement = previousPosition - ball.Position;
                 previousPosition = ball.Position;
-                float speed = length.Length() / elapsedTime;
+                float speed = displacement.Length() / elapsedTime;
 
                 //Activación/Desactivación de la decoración
                 decorNode.Visible = (Math.Abs(speed) > minSpeed);
