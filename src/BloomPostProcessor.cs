@@ -88,7 +88,7 @@ namespace Alrotec.XtremeTableSoccer.Custom.Post
             device.SetRenderTarget(0, renderTarget2);
             {
                 // aplic blur-ul orizontal peste rt 2
-                SetBlurEffectParameters(1.0f/device.Viewport.Height, 0);
+                SetBlurEffectParameters(1.0f/device.Viewport.Width, 0);
                 renderQuad(device, gaussian, renderTarget1.GetTexture(), subRectangle);
                 device.ResolveRenderTarget(0);
             }
@@ -117,6 +117,8 @@ namespace Alrotec.XtremeTableSoccer.Custom.Post
         public override void Destroy()
         {
             base.Destroy();
+            renderTarget1.Dispose();
+            renderTarget2.Dispose();
             renderTarget1 = null;
             renderTarget2 = null;
         }

@@ -45,16 +45,21 @@ namespace XtremeTableSoccer.Tests
         {
             const string options = @"Content\GUI\OptionsMenu\";
             string[] t = Run(ToMenu, "tap 1 DPadDown", "tap 1 DPadDown", "tap 1 A", "wait 6", "show",
-                "tap 1 DPadRight", "tap 1 DPadRight", "show", "tap 1 DPadDown", "show",
-                "tap 1 DPadDown", "tap 1 DPadDown", "tap 1 Start", "wait 6", "tap 1 DPadDown", "show");
+                "tap 1 DPadRight", "tap 1 DPadRight", "show", "tap 1 DPadDown", "wait 0.1", "tap 1 DPadUp", "wait 1", "show",
+                "tap 1 DPadDown", "show", "tap 1 DPadDown", "tap 1 DPadDown", "tap 1 Start", "wait 0.5", "show", "wait 6", "tap 1 DPadDown", "show");
             var f = Frames(t);
             Assert.NotNull(Sprite(f[0], options + "op_music_volume_selected"));
             float[] before = Sprite(f[0], options + "slider_controller_selected"), after = Sprite(f[1], options + "slider_controller_selected");
             Assert.True(after[0] > before[0] && after[1] == before[1], "music slider moves right");
-            Assert.NotNull(Sprite(f[2], options + "op_fx_volume_selected"));
-            Assert.Equal(before[1] + 50, Sprite(f[2], options + "slider_controller_selected")[1]);
-            Assert.True(Sprite(f[3], options + "op_frame")[1] >= 720, "options page gone");
-            Assert.True(Has(f[3], Menu + "op_howtoplay_selected "));
+            // back up before the fx decor has shown: it fades out again
+            Assert.Null(Sprite(f[2], options + "op_decor_audio"));
+            Assert.NotNull(Sprite(f[3], options + "op_fx_volume_selected"));
+            Assert.Equal(before[1] + 50, Sprite(f[3], options + "slider_controller_selected")[1]);
+            // the sliders fade out before the page leaves
+            Assert.Equal(84, Sprite(f[4], options + "op_frame")[1]);
+            Assert.InRange(Sprite(f[4], options + "slider_bg")[4], 0.3f, 0.7f);
+            Assert.True(Sprite(f[5], options + "op_frame")[1] >= 720, "options page gone");
+            Assert.True(Has(f[5], Menu + "op_howtoplay_selected "));
         }
 
         [Theory]
@@ -103,6 +108,11 @@ namespace XtremeTableSoccer.Tests
             string[] alone = Frames(Run(ToMenu, "tap 1 A", "wait 3.5", "tap 1 DPadLeft", "wait 1", "tap 1 A", "wait 2", "show"))[0];
             string visitor = alone.Single(l => l.StartsWith(teams) && l.Contains(@"\large 940 "));
             Assert.DoesNotContain(@"\Bixo\", visitor);
+
+            // two pads on the home side: a button held on one moves the selection once
+            string[] both = Frames(Run(ToMenu, "tap 1 A", "wait 3.5", "tap 1 DPadLeft", "tap 2 DPadLeft", "wait 1", "tap 1 A", "wait 2",
+                "press 1 DPadRight", "wait 0.3", "show"))[0];
+            Assert.True(Has(both, teams + @"Collapse\large 45 "));
         }
 
         [Fact]

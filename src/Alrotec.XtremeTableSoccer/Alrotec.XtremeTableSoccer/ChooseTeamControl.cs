@@ -245,16 +245,16 @@ namespace Alrotec.XtremeTableSoccer.GUI
             switch (matchOptions.localController2)
             {
                 case MatchOptions.Controllers.pad1:
-                    Engine.Instance.InputManger.Pads.PlayerOne.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Local_OnAfterPlayerPadUpdate);
+                    Engine.Instance.InputManger.Pads.PlayerOne.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Local2_OnAfterPlayerPadUpdate);
                     break;
                 case MatchOptions.Controllers.pad2:
-                    Engine.Instance.InputManger.Pads.PlayerTwo.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Local_OnAfterPlayerPadUpdate);
+                    Engine.Instance.InputManger.Pads.PlayerTwo.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Local2_OnAfterPlayerPadUpdate);
                     break;
                 case MatchOptions.Controllers.pad3:
-                    Engine.Instance.InputManger.Pads.PlayerThree.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Local_OnAfterPlayerPadUpdate);
+                    Engine.Instance.InputManger.Pads.PlayerThree.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Local2_OnAfterPlayerPadUpdate);
                     break;
                 case MatchOptions.Controllers.pad4:
-                    Engine.Instance.InputManger.Pads.PlayerFour.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Local_OnAfterPlayerPadUpdate);
+                    Engine.Instance.InputManger.Pads.PlayerFour.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Local2_OnAfterPlayerPadUpdate);
                     break;
             }
             #endregion
@@ -280,16 +280,16 @@ namespace Alrotec.XtremeTableSoccer.GUI
             switch (matchOptions.visitorController2)
             {
                 case MatchOptions.Controllers.pad1:
-                    Engine.Instance.InputManger.Pads.PlayerOne.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Visitor_OnAfterPlayerPadUpdate);
+                    Engine.Instance.InputManger.Pads.PlayerOne.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Visitor2_OnAfterPlayerPadUpdate);
                     break;
                 case MatchOptions.Controllers.pad2:
-                    Engine.Instance.InputManger.Pads.PlayerTwo.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Visitor_OnAfterPlayerPadUpdate);
+                    Engine.Instance.InputManger.Pads.PlayerTwo.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Visitor2_OnAfterPlayerPadUpdate);
                     break;
                 case MatchOptions.Controllers.pad3:
-                    Engine.Instance.InputManger.Pads.PlayerThree.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Visitor_OnAfterPlayerPadUpdate);
+                    Engine.Instance.InputManger.Pads.PlayerThree.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Visitor2_OnAfterPlayerPadUpdate);
                     break;
                 case MatchOptions.Controllers.pad4:
-                    Engine.Instance.InputManger.Pads.PlayerFour.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Visitor_OnAfterPlayerPadUpdate);
+                    Engine.Instance.InputManger.Pads.PlayerFour.OnAfterPlayerPadUpdate += new AfterPlayerPadUpdate(Visitor2_OnAfterPlayerPadUpdate);
                     break;
             }
 
@@ -395,6 +395,24 @@ namespace Alrotec.XtremeTableSoccer.GUI
             visitorPreviousState = state;
         }
 
+        void Local2_OnAfterPlayerPadUpdate(GamePadState state)
+        {
+            GamePadState firstPadPreviousState = localPreviousState;
+            localPreviousState = local2PreviousState;
+            Local_OnAfterPlayerPadUpdate(state);
+            local2PreviousState = localPreviousState;
+            localPreviousState = firstPadPreviousState;
+        }
+
+        void Visitor2_OnAfterPlayerPadUpdate(GamePadState state)
+        {
+            GamePadState firstPadPreviousState = visitorPreviousState;
+            visitorPreviousState = visitor2PreviousState;
+            Visitor_OnAfterPlayerPadUpdate(state);
+            visitor2PreviousState = visitorPreviousState;
+            visitorPreviousState = firstPadPreviousState;
+        }
+
 
 
 
@@ -410,6 +428,8 @@ namespace Alrotec.XtremeTableSoccer.GUI
 
         private GamePadState localPreviousState = new GamePadState();
         private GamePadState visitorPreviousState = new GamePadState();
+        private GamePadState local2PreviousState = new GamePadState();
+        private GamePadState visitor2PreviousState = new GamePadState();
 
         internal void Reset()
         {
@@ -424,6 +444,14 @@ namespace Alrotec.XtremeTableSoccer.GUI
                 Engine.Instance.InputManger.Pads.PlayerTwo.OnAfterPlayerPadUpdate -= Visitor_OnAfterPlayerPadUpdate;
                 Engine.Instance.InputManger.Pads.PlayerThree.OnAfterPlayerPadUpdate -= Visitor_OnAfterPlayerPadUpdate;
                 Engine.Instance.InputManger.Pads.PlayerFour.OnAfterPlayerPadUpdate -= Visitor_OnAfterPlayerPadUpdate;
+                Engine.Instance.InputManger.Pads.PlayerOne.OnAfterPlayerPadUpdate -= Local2_OnAfterPlayerPadUpdate;
+                Engine.Instance.InputManger.Pads.PlayerTwo.OnAfterPlayerPadUpdate -= Local2_OnAfterPlayerPadUpdate;
+                Engine.Instance.InputManger.Pads.PlayerThree.OnAfterPlayerPadUpdate -= Local2_OnAfterPlayerPadUpdate;
+                Engine.Instance.InputManger.Pads.PlayerFour.OnAfterPlayerPadUpdate -= Local2_OnAfterPlayerPadUpdate;
+                Engine.Instance.InputManger.Pads.PlayerOne.OnAfterPlayerPadUpdate -= Visitor2_OnAfterPlayerPadUpdate;
+                Engine.Instance.InputManger.Pads.PlayerTwo.OnAfterPlayerPadUpdate -= Visitor2_OnAfterPlayerPadUpdate;
+                Engine.Instance.InputManger.Pads.PlayerThree.OnAfterPlayerPadUpdate -= Visitor2_OnAfterPlayerPadUpdate;
+                Engine.Instance.InputManger.Pads.PlayerFour.OnAfterPlayerPadUpdate -= Visitor2_OnAfterPlayerPadUpdate;
             }
             catch (Exception)
             { }

@@ -55,6 +55,13 @@ namespace Microsoft.Xna.Framework.Graphics
             return texture;
         }
 
+        /// <summary>
+        /// Releases the target; a placeholder holds no device memory.
+        /// </summary>
+        public void Dispose()
+        {
+        }
+
         #endregion
     }
 

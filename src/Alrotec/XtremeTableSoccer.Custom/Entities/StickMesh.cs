@@ -77,7 +77,7 @@ namespace Alrotec.XtremeTableSoccer.Custom.Entities
             drawMesh(worldMatrix, myDevice, stickPart, stickShader, stickTx, isShadowMode);
 
             if (!isShadowMode)
-                ApplyNormalParameters(stickShader, specularPower, shininess);
+                ApplyNormalParameters(handShader, specularPower, shininess);
 
             drawMesh(worldMatrix, myDevice, handPart, handShader, stickTx, isShadowMode);
         }

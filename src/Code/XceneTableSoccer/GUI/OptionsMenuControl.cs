@@ -203,6 +203,8 @@ namespace Alrotec.XtremeTableSoccer.GUI
             decorAudio.AlphaFactor = 0f;
             decorVideo.AlphaFactor = 0f;
 
+            if (currentDecorDisappearingAnimator != null)
+                currentDecorDisappearingAnimator.OnAnimationFinished -= new ControlAnimator.ControlAnimatorNotification(currentDecorDisappearingAnimator_OnAnimationFinished);
             currentDecorDisappearingAnimator = null;
 
             if (previousOption=="musicvolume" )
@@ -217,6 +219,8 @@ namespace Alrotec.XtremeTableSoccer.GUI
                 currentDecorDisappearingAnimator.Speed = -1;
                 currentDecorDisappearingAnimator.OnAnimationFinished += new ControlAnimator.ControlAnimatorNotification(currentDecorDisappearingAnimator_OnAnimationFinished);
             }
+            if (currentDecorAppearingAnimator != null)
+                currentDecorAppearingAnimator.OnAnimationFinished -= new ControlAnimator.ControlAnimatorNotification(currentDecorAppearingAnimator_OnAnimationFinished);
             currentDecorAppearingAnimator = null;
 
             if (this.menu.SelectedOption.Name == "musicvolume")
@@ -296,9 +300,6 @@ namespace Alrotec.XtremeTableSoccer.GUI
             if (currentState == OptionMenuStates.Exiting)
             {
                 controlsAnimator.Animate(elapsedTime);
-                if (onBack != null)
-                    onBack();
-                Initialize();
             }
         }
 
@@ -356,6 +357,12 @@ namespace Alrotec.XtremeTableSoccer.GUI
         {
             if (currentState == OptionMenuStates.Starting)
                 currentState = OptionMenuStates.Menu;
+            else if (currentState == OptionMenuStates.Exiting)
+            {
+                if (onBack != null)
+                    onBack();
+                Initialize();
+            }
         }
 
         protected override void OnRender(GraphicsDevice device, SpriteBatch spriteBatch)

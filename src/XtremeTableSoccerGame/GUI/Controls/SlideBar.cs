@@ -155,7 +155,7 @@ namespace Alrotec.XtremeTableSoccer.GUI.Controls
 
         private void placeCursor()
         {
-            int x = (int)((Width / (maxValue - minValue)) * this.Value - (cursor.Width / 2));
+            int x = (int)((Width / (maxValue - minValue)) * (this.Value - minValue) - (cursor.Width / 2));
             int y = (int)(Height / 2 - (cursor.Height / 2));
             cursor.X = x;
             cursor.Y = y;

@@ -70,6 +70,8 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
         protected override void OnUpdate(float elapsedTime)
         {
             base.OnUpdate(elapsedTime);
+            if (matchObject.CurrentState != Match.MatchStates.BallInPlay)
+                return;
 
 
             Ball ball = (Ball)Engine.Instance.LogicManager.GetLogicObject("Ball");
@@ -137,7 +139,8 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
                 if (dice >= 0 && dice <= normalKickProbability)
                 {
                     doQuickKick(hand, hand.Stick.Side);
-                    doSmallKickAnimation();
+                    hand.Stick.doSmallKickAnimation();
+                    nextKickWaitTime = kickWaitTime;
                     kickDone = true;
                 }
 
@@ -217,7 +220,7 @@ namespace Alrotec.XtremeTableSoccer.Logic.Players
             float absDist = Math.Abs(distanceZ);
 
             if (distanceZ > 0.25f)
-                doRotationStick(hand, (float)Math.Cos(-absDist) * turningMultiplyer);
+                doRotationStick(hand, -(float)Math.Cos(absDist) * turningMultiplyer);
             else
                 if (distanceZ < -0.25f)
                     doRotationStick(hand, (float)Math.Cos(absDist) * turningMultiplyer);

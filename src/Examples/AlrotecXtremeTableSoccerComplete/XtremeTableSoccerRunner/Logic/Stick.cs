@@ -473,11 +473,11 @@ namespace Alrotec.XtremeTableSoccer.Logic
         {
             if (this.Turning > 0)
             {
-                Turning -= stabilyzeSpeed * elapsedTime;
+                Turning = Math.Max(0, Turning - stabilyzeSpeed * elapsedTime);
             }
             if (this.Turning < 0)
             {
-                Turning += stabilyzeSpeed * elapsedTime;
+                Turning = Math.Min(0, Turning + stabilyzeSpeed * elapsedTime);
             }
 
         }

@@ -176,6 +176,13 @@ namespace Alrotec.XtremeTableSoccer.Custom.Entities
             drawMesh(worldMatrix, myDevice, topPart,topShader , topTx,isShadowMode);
             if (!isShadowMode) ApplyNormalParameters(fieldShader, specularPower, shininess); 
             drawMesh(worldMatrix, myDevice, fieldPart, fieldShader, fieldTx, isShadowMode);
+            if (!isShadowMode) ApplyNormalParameters(topShader, specularPower, shininess);
+            drawMesh(worldMatrix, myDevice, midPart, topShader, midTx, isShadowMode);
+            drawMesh(worldMatrix, myDevice, lowerPart, topShader, lowerTx, isShadowMode);
+            foreach (ModelMesh mesh in legsMeshes)
+            {
+                drawMesh(worldMatrix, myDevice, mesh, topShader, lowerTx, isShadowMode);
+            }
 
             foreach (ModelMesh mesh in cristalAuxMeshes)
             {
@@ -184,7 +191,7 @@ namespace Alrotec.XtremeTableSoccer.Custom.Entities
             }
             foreach (ModelMesh mesh in netAuxMeshes)
             {
-                if (!isShadowMode) ApplyNormalParameters(cristalShader, shininess, shininess); 
+                if (!isShadowMode) ApplyNormalParameters(cristalAuxShader, specularPower, shininess); 
                 drawMesh(worldMatrix, myDevice, mesh, cristalAuxShader, midTx, isShadowMode);
             }
 
@@ -203,7 +210,7 @@ namespace Alrotec.XtremeTableSoccer.Custom.Entities
             }
             foreach (ModelMesh mesh in netMeshes)
             {
-                if (!isShadowMode) ApplyNormalParameters(cristalShader, specularPower, shininess);
+                if (!isShadowMode) ApplyNormalParameters(netShader, specularPower, shininess);
                 drawMesh(worldMatrix, myDevice, mesh, netShader, fieldTx, isShadowMode);
             }
 
